@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using iCheck.Resources;
+using iCheck.Model;
+using System.Threading;
+using System.IO;
+using iCheck.Properties;
+
+namespace iCheck
+{
+    /// <summary>
+    /// CompareWindow.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class CompareWindow : Window
+    {
+        SystemCheckHelper checkHelper;
+        CheckResultArg checkArgs;
+        public bool utilStatus = false;
+        /// <summary>
+        /// These are static, so they are shared by every CompareWindow. Both are read only after
+        /// LogOpenWindow's dialog returns true.
+        /// </summary>
+        public static string logPath_A;
+        public static string logPath_B;
+
+        private IList<CheckTree> systemA = new List<CheckTree>();
+        private IList<CheckTree> systemB = new List<CheckTree>();
+
+        public CompareWindow()
+        {
+            InitializeComponent();
+            checkHelper = new SystemCheckHelper();
+            checkArgs = new CheckResultArg();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            initLocalization();
+        }
+
+        /// <summary>
+        /// ContentRendered fires after the first render, so the window is already visible before
+        /// the modal file picker opens. The "filter" style has no IsExpanded setter, so items start
+        /// collapsed.
+        /// </summary>
+        private void OnRender(object sender, EventArgs e)
+        {
+            this.System_Tree_A.ItemContainerStyle = (Style)this.FindResource("filter");
+            this.System_Tree_B.ItemContainerStyle = (Style)this.FindResource("filter");
+
+            Thread.Sleep(100);
+
+            LogOpenWindow oddWindow = new LogOpenWindow();
+            oddWindow.Owner = this;
+            if ((bool)oddWindow.ShowDialog())
+            {
+                log_Compare(CompareWindow.logPath_A, CompareWindow.logPath_B);
+            }
+        }
+
+        private void btn_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                var obj = (Button)sender;
+
+                switch (obj.Name)
+                {
+                    case "btnOpen":
+                        LogOpenWindow oddWindow = new LogOpenWindow();
+                        oddWindow.Owner = this;
+                        if ((bool)oddWindow.ShowDialog())
+                        {
+                            log_Compare(CompareWindow.logPath_A, CompareWindow.logPath_B);
+                        }
+                        break;
+                    case "btnCheck":
+                        // When utilStatus is true, the noFilter style expands every item of each
+                        // TreeView. Each click swaps the style on both trees and the checkbox icon
+                        // together, so they stay in step.
+                        if (utilStatus)
+                        {
+                            System_Tree_A.ItemContainerStyle = (Style)this.FindResource("filter");
+                            System_Tree_B.ItemContainerStyle = (Style)this.FindResource("filter");
+                            (this.btnCheck.Template.FindName("Check", btnCheck) as System.Windows.Controls.Image).Source = Util.BitmapToImageSource(Properties.Resources.Checkbox_off);
+                            utilStatus = false;
+                        }
+                        else
+                        {
+                            System_Tree_A.ItemContainerStyle = (Style)this.FindResource("noFilter");
+                            System_Tree_B.ItemContainerStyle = (Style)this.FindResource("noFilter");
+                            (this.btnCheck.Template.FindName("Check", btnCheck) as System.Windows.Controls.Image).Source = Util.BitmapToImageSource(Properties.Resources.Checkbox_on);
+                            utilStatus = true;
+                        }
+                        break;
+                }
+            }
+            catch
+            {
+                return;
+            }
+        }
+
+        /// <summary>
+        /// Exceptions are swallowed, and the steps run in order. If reading fileB fails, file_A
+        /// already shows the new name while both trees keep their earlier items.
+        /// </summary>
+        private void log_Compare(string fileA, string fileB)
+        {
+            try
+            {
+                List<CheckTree> listA = new List<CheckTree>();
+                List<CheckTree> listB = new List<CheckTree>();
+
+                listA = checkHelper.CheckLogRead(fileA);
+                file_A.Text = Path.GetFileNameWithoutExtension(fileA);
+
+                listB = checkHelper.CheckLogRead(fileB);
+                file_B.Text = Path.GetFileNameWithoutExtension(fileB);
+
+                // This runs on both lists before they are bound, so whatever it sets on the
+                // elements is already in place when the trees first render.
+                checkHelper.CompareElement(listA, listB);
+
+                systemA = listA;
+                systemB = listB;
+
+                this.System_Tree_A.ItemsSource = systemA;
+                this.System_Tree_B.ItemsSource = systemB;
+            }
+            catch
+            {
+                return;
+            }
+        }
+
+        private void initLocalization()
+        {
+            if (Setting.LanguageCode == "jp") this.FontFamily = new System.Windows.Media.FontFamily("Meiryo UI");
+            else this.FontFamily = new System.Windows.Media.FontFamily("Malgun Gothic");
+
+            this.Title = ResourceManager.getLanguage("lblEnvCompare", Setting.LanguageCode);
+            this.btnOpen.Content = ResourceManager.getLanguage("lblOpen", Setting.LanguageCode);
+            this.btnCheck.Content = ResourceManager.getLanguage("lblViewAll", Setting.LanguageCode);
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Threading;
+
+namespace iCheck
+{
+    /// <summary>
+    /// Interaction logic for LogOpenWindow.xaml
+    /// </summary>
+    public partial class LogOpenWindow : Window
+    {
+        /// <summary>
+        /// Static paths shared with CompareWindow; they outlive this window and are only copied
+        /// back on Compare.
+        /// </summary>
+        public static string logfile_A = null;
+        public static string logfile_B = null;
+
+        public LogOpenWindow()
+        {
+            InitializeComponent();
+        }
+
+        private void OnLoad(object sender, RoutedEventArgs e)
+        {
+            this.initLocalization();
+            this.select_A.Text = CompareWindow.logPath_A;
+            if (!string.IsNullOrEmpty(CompareWindow.logPath_A))
+            {
+                // Background priority delays focusing A until layout finishes; B is focused
+                // immediately, so when both paths are set, A is focused last.
+                Application.Current.Dispatcher.BeginInvoke(
+                    DispatcherPriority.Background,
+                    new Action(() => {
+                        this.select_A.Focus();
+                        this.select_A.CaretIndex = CompareWindow.logPath_A.Length;
+                    })
+                    );
+            }
+            this.select_B.Text = CompareWindow.logPath_B;
+            if (!string.IsNullOrEmpty(CompareWindow.logPath_B))
+            {
+                this.select_B.Focus();
+                this.select_B.CaretIndex = CompareWindow.logPath_B.Length;
+            }
+        }
+
+        private void Btn_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Button button = sender as Button;
+
+                switch (button.Name)
+                {
+                    case "btnCompare":
+                        {
+                            // This copies logfile_A/B, which nothing in this window assigns from
+                            // the text boxes, so edits in select_A and select_B are not carried
+                            // over here.
+                            CompareWindow.logPath_A = LogOpenWindow.logfile_A;
+                            CompareWindow.logPath_B = LogOpenWindow.logfile_B;
+                            // Setting DialogResult closes a window shown with ShowDialog and
+                            // returns true to the caller.
+                            base.DialogResult = new bool?(true);
+                        }
+                        break;
+                    case "btnClose":
+                        {
+                            base.Close();
+                        }
+                        break;
+                }
+            }
+            catch
+            { }
+
+        }
+
+        private void initLocalization()
+        {
+            if (Setting.LanguageCode == "jp")
+                this.FontFamily = new System.Windows.Media.FontFamily("Meiryo UI");
+            else
+                this.FontFamily = new System.Windows.Media.FontFamily("Malgun Gothic");
+
+            this.Title = iCheck.Resources.ResourceManager.getLanguage("lblLogSelect", Setting.LanguageCode);
+            this.lblFirstLog.Text = iCheck.Resources.ResourceManager.getLanguage("lblLogFirst", Setting.LanguageCode);
+            this.lblSecondLog.Text = iCheck.Resources.ResourceManager.getLanguage("lblLogSecond", Setting.LanguageCode);
+            this.btnCompare.Content = iCheck.Resources.ResourceManager.getLanguage("lblCompare", Setting.LanguageCode);
+            this.btnClose.Content = iCheck.Resources.ResourceManager.getLanguage("lblClose", Setting.LanguageCode);
+        }
+    }
+}
