@@ -38,12 +38,13 @@ namespace iCheck
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             initLocalization();
+            (this.btnCheck.Template.FindName("Check", btnCheck) as System.Windows.Controls.Image).Source = Util.BitmapToImageSource(Properties.Resources.Checkbox_off);
         }
 
         /// <summary>
         /// ContentRendered fires after the first render, so the window is already visible before
-        /// the modal file picker opens. The "filter" style has no IsExpanded setter, so items start
-        /// collapsed.
+        /// the modal file picker opens. The "filter" style expands only the items that CheckLogRead
+        /// and CompareElement marked with isExpanded.
         /// </summary>
         private void OnRender(object sender, EventArgs e)
         {

@@ -563,8 +563,7 @@ namespace iCheck
                 Process proc = Process.GetProcessById(excelProcId);
                 proc.Kill();
 
-                // The workbook was written as iCHECKVBE.xlsm, but this delete is given checkFile.
-                Common.Utility.DeleteFile(path, checkFile);
+                Common.Utility.DeleteFile(path, macroName);
 
                 result.Category = Category;
                 result.CheckProcess.Add("VBA INFO", vbaResult);

@@ -92,6 +92,8 @@ namespace PipeMessage
             JObject Json = null;
             try
             {
+                // The keys are the LogInfo property names that the main window reads.
+                Json = new JObject(new JProperty("ModuleName", _moduleName), new JProperty("Message", _message));
             }
             catch
             {

@@ -78,6 +78,8 @@ namespace iCheck.UI
         public ucCheckList()
         {
             InitializeComponent();
+            success.Source = Util.BitmapToImageSource(Properties.Resources.icon_success);
+            fail.Source = Util.BitmapToImageSource(Properties.Resources.icon_fail);
 
             DefaultTextStyle();
         }

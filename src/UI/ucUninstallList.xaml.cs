@@ -50,6 +50,7 @@ namespace iCheck.UI
         public ucUninstallList()
         {
             InitializeComponent();
+            check.Source = Util.BitmapToImageSource(Properties.Resources.icon_success);
 
             DefaultTextStyle();
         }
