@@ -80,14 +80,15 @@ namespace iCheck.Common
 
                 foreach (ProcessModule module in process.Modules)
                 {
-                    string version = module.FileVersionInfo.FileVersion;
+                    // Each read of module.FileVersionInfo reads the file again, so it is read once.
+                    FileVersionInfo versionInfo = module.FileVersionInfo;
                     if (string.Compare(module.ModuleName, imageName, true) == 0)
                     {
-                        SystemCheckHelper.excelBuildNo = version;
+                        SystemCheckHelper.excelBuildNo = versionInfo.FileVersion;
                         SystemCheckHelper.excelProc = true;
                     }
-                    SystemCheckHelper.dll_List.Add(new KeyValuePair<string, string>(module.ModuleName, version));
-                    dllInfo.AppendLine(string.Format("{0} {1}", module.ModuleName, module.FileVersionInfo.CompanyName));
+                    SystemCheckHelper.dll_List.Add(new KeyValuePair<string, string>(module.ModuleName, versionInfo.FileVersion));
+                    dllInfo.AppendLine(string.Format("{0} {1}", module.ModuleName, versionInfo.CompanyName));
                 }
             }
             catch
