@@ -105,8 +105,8 @@ namespace iCheck
         }
 
         /// <summary>
-        /// Exceptions are swallowed, and the steps run in order. If reading fileB fails, file_A
-        /// already shows the new name while both trees keep their earlier items.
+        /// The steps run in order, and a failure is shown to the user. If reading fileB fails,
+        /// file_A already shows the new name while both trees keep their earlier items.
         /// </summary>
         private void log_Compare(string fileA, string fileB)
         {
@@ -116,9 +116,12 @@ namespace iCheck
                 List<CheckTree> listB = new List<CheckTree>();
 
                 listA = checkHelper.CheckLogRead(fileA);
+                // CheckLogRead returns null for a file it cannot read or parse.
+                if (listA == null) throw new InvalidDataException(fileA);
                 file_A.Text = Path.GetFileNameWithoutExtension(fileA);
 
                 listB = checkHelper.CheckLogRead(fileB);
+                if (listB == null) throw new InvalidDataException(fileB);
                 file_B.Text = Path.GetFileNameWithoutExtension(fileB);
 
                 // This runs on both lists before they are bound, so whatever it sets on the
@@ -131,8 +134,9 @@ namespace iCheck
                 this.System_Tree_A.ItemsSource = systemA;
                 this.System_Tree_B.ItemsSource = systemB;
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(this, ex.Message, "i-CHECK", MessageBoxButton.OK);
                 return;
             }
         }

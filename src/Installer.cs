@@ -100,6 +100,7 @@ namespace iCheck
             {
                 string[] files = Directory.GetFiles(dirPath, "*", SearchOption.AllDirectories);
                 List<string> fileList = new List<string>(files);
+                int rootLength = new DirectoryInfo(dirPath).FullName.TrimEnd(Path.DirectorySeparatorChar).Length;
                 foreach (string file in fileList)
                 {
                     if (file.IndexOf("i-CHECK.exe") > -1) continue;
@@ -116,12 +117,13 @@ namespace iCheck
                         {
                             string directoryInfo = fileinfo.DirectoryName;
                             DirectoryInfo dirInfo = new DirectoryInfo(directoryInfo);
-                            // Exclusion matches only a file's immediate parent folder name,
-                            // case-insensitively; files deeper inside an excluded folder are still
-                            // deleted.
-                            if (string.Compare(dirInfo.Name, exclude, true) == 0)
+                            // Exclusion matches any folder name between dirPath and the file,
+                            // case-insensitively, so files deeper inside an excluded folder are
+                            // kept too.
+                            for (; !isExcluded && dirInfo.FullName.Length > rootLength; dirInfo = dirInfo.Parent)
+                                isExcluded = string.Compare(dirInfo.Name, exclude, true) == 0;
+                            if (isExcluded)
                             {
-                                isExcluded = true;
                                 break;
                             }
                         }
@@ -133,9 +135,9 @@ namespace iCheck
                 DirectoryInfo target = new DirectoryInfo(dirPath);
                 foreach (DirectoryInfo dir in target.GetDirectories())
                 {
-                    // Only the first excluded name is checked, with a case-sensitive comparison,
+                    // Only the first excluded name is checked, case-insensitively as for the files,
                     // when removing subfolders.
-                    if (excludeDirs != null && dir.Name == excludeDirs[0])
+                    if (excludeDirs != null && string.Compare(dir.Name, excludeDirs[0], true) == 0)
                     {
                         continue;
                     }

@@ -12,8 +12,8 @@ namespace iCheck
     public partial class LogOpenWindow : Window
     {
         /// <summary>
-        /// Static paths shared with CompareWindow; they outlive this window and are only copied
-        /// back on Compare.
+        /// Static paths of the logs last chosen in the file dialog, which also puts them in the
+        /// text boxes; they outlive this window.
         /// </summary>
         public static string logfile_A = null;
         public static string logfile_B = null;
@@ -57,11 +57,9 @@ namespace iCheck
                 {
                     case "btnCompare":
                         {
-                            // This copies logfile_A/B, which nothing in this window assigns from
-                            // the text boxes, so edits in select_A and select_B are not carried
-                            // over here.
-                            CompareWindow.logPath_A = LogOpenWindow.logfile_A;
-                            CompareWindow.logPath_B = LogOpenWindow.logfile_B;
+                            // The text boxes hold both the chosen and the typed paths.
+                            CompareWindow.logPath_A = this.select_A.Text;
+                            CompareWindow.logPath_B = this.select_B.Text;
                             // Setting DialogResult closes a window shown with ShowDialog and
                             // returns true to the caller.
                             base.DialogResult = new bool?(true);

@@ -149,9 +149,9 @@ namespace iCheck
                     osUAC = (int)uacInfo.GetValue("EnableLUA", 0);
                 returnValue = true;
 
-                // Only an unopenable key maps to the "on" text; any value read from the registry,
-                // 0 or 1, maps to the "off" text.
-                if (osUAC == -1)
+                // Only EnableLUA set to 0 maps to the "off" text; 1, or an unopenable key, maps to
+                // the "on" text.
+                if (osUAC != 0)
                     uacResult = iCheck.Resources.ResourceManager.getLanguage("lblUACon", Setting.LanguageCode);
                 else
                     uacResult = iCheck.Resources.ResourceManager.getLanguage("lblUACoff", Setting.LanguageCode);
@@ -390,11 +390,11 @@ namespace iCheck
 
                 // The Wow6432Node path is tried first, so a machine holding both keys is reported
                 // as x86. When neither key exists the result stays null, not "N/A".
-                if (key64.OpenSubKey(excel_path32, RegistryKeyPermissionCheck.ReadWriteSubTree) != null)
+                if (key64.OpenSubKey(excel_path32, RegistryKeyPermissionCheck.ReadSubTree) != null)
                 {
                     excelArchitecture = "x86";
                 }
-                else if (key64.OpenSubKey(excel_path, RegistryKeyPermissionCheck.ReadWriteSubTree) != null)
+                else if (key64.OpenSubKey(excel_path, RegistryKeyPermissionCheck.ReadSubTree) != null)
                 {
                     excelArchitecture = "x64";
                 }
@@ -558,10 +558,16 @@ namespace iCheck
             }
             finally
             {
-                // GetProcessById throws if that process has already exited, which would skip
-                // adding the result.
-                Process proc = Process.GetProcessById(excelProcId);
-                proc.Kill();
+                // GetProcessById throws if that process has already exited; the result is still
+                // added.
+                try
+                {
+                    Process proc = Process.GetProcessById(excelProcId);
+                    proc.Kill();
+                }
+                catch
+                {
+                }
 
                 Common.Utility.DeleteFile(path, macroName);
 
@@ -688,11 +694,8 @@ namespace iCheck
 
                 //DEFAULT WEB BROWSER INFO
                 BrowserResult = GetDefaultBrowserProcessName();
-                // This overwrites the result of the port check, so the returned value reflects
-                // only the browser.
-                if (!BrowserResult.Contains(NotRecomand_result))
-                    returnValue = true;
-                else
+                // The check passes only when both the ports and the browser pass.
+                if (BrowserResult.Contains(NotRecomand_result))
                     returnValue = false;
             }
             catch
@@ -991,14 +994,14 @@ namespace iCheck
                             try
                             {
                                 // Keys are compared across every pair of categories. A key missing
-                                // from B throws, and that exception ends this category's loop.
+                                // from B throws, and the loop goes on with the next key.
                                 if (string.Compare(elementA[key].Parent, elementB[key].Parent, true) == 0
                                     && string.Compare(elementA[key].Content, elementB[key].Content, true) != 0)
                                 {
-                                    // A not-recommended value on either side stops comparing the
-                                    // remaining keys of this category.
+                                    // A not-recommended value on either side is not compared; the
+                                    // remaining keys of this category still are.
                                     if (!elementA[key].IsRecomand || !elementB[key].IsRecomand)
-                                        break;
+                                        continue;
 
                                     elementA[key].IsSameValue = false;
                                     elementB[key].IsSameValue = false;
@@ -1017,7 +1020,7 @@ namespace iCheck
                             }
                             catch
                             {
-                                break;
+                                continue;
                             }
                             
                         }

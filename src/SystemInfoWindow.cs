@@ -129,12 +129,12 @@ namespace iCheck
         }
 
         /// <summary>
-        /// Returns -1 when the key is absent, the DWORD value when it is non-zero, and 0 when the
-        /// value is missing or zero or reading fails.
+        /// Returns the DWORD value when it is non-zero, and 0 when the key or the value is missing
+        /// or zero or reading fails.
         /// </summary>
         private int GetDotNetFrameWorkVersionForRegistry(string subKey, bool bLater = false)
         {
-            int shortVer = -1;
+            int shortVer = 0;
             int value = 0;
 
             try
@@ -188,8 +188,8 @@ namespace iCheck
                 // get .NET Framework 4.5 or later
                 shortVer = GetDotNetFrameWorkVersionForRegistry(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\", true);
 
-                // A missing v4 key returns -1, which also takes this branch; a value below 378389
-                // then matches no case and leaves the string empty rather than "N/A".
+                // A value below 378389 matches no case and leaves the string empty rather than
+                // "N/A".
                 if (shortVer != 0)
                 {
                     // Release thresholds are checked from highest to lowest, so the first match is
@@ -224,8 +224,6 @@ namespace iCheck
                     if (shortVer == 0)
                         shortVer = GetDotNetFrameWorkVersionForRegistry(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v2.0.50727\");
 
-                    // A -1 result from a missing key passes this test, so the output can read
-                    // ".NET Framework -1".
                     if (shortVer != 0)
                        stringVer = string.Format(".NET Framework {0}", shortVer);
                     else
@@ -392,8 +390,8 @@ namespace iCheck
                 string root = Directory.GetDirectoryRoot(Environment.GetEnvironmentVariable("windir"));
                 string file = string.Empty;
 
-                // 64-bit
-                if (IntPtr.Size == 8)
+                // 64-bit Windows, whatever the bitness of this process
+                if (Environment.Is64BitOperatingSystem)
                 {
                     file = string.Format(@"{0}Program Files (x86)\BIMatrix\{1}", root, filePath);
                 }
@@ -533,25 +531,25 @@ namespace iCheck
                 if (string.Compare((e.OriginalSource as System.Windows.Controls.Button).Content.ToString(), "START", true) == 0)
                 {
                     service.Start();
-                    // WaitForStatus has no timeout here and blocks the UI thread until the service
-                    // reaches the state.
-                    service.WaitForStatus(ServiceControllerStatus.Running);
+                    // WaitForStatus blocks the UI thread until the service reaches the state, for at
+                    // most 30 seconds; past that it throws.
+                    service.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                     this.lbl_ServiceStatus.Content = iCheck.Resources.ResourceManager.getLanguage("lblStatusRun", Setting.LanguageCode);
                     this.btn_StartService.Content = "STOP";
                 }
                 else if (string.Compare((e.OriginalSource as System.Windows.Controls.Button).Content.ToString(), "STOP", true) == 0)
                 {
                     service.Stop();
-                    service.WaitForStatus(ServiceControllerStatus.Stopped);
+                    service.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
                     this.lbl_ServiceStatus.Content = iCheck.Resources.ResourceManager.getLanguage("lblStatusStop", Setting.LanguageCode);
                     this.btn_StartService.Content = "START";
                 }
 
 
             }
-            catch
+            catch (Exception ex)
             {
-                
+                MessageBox.Show(this, ex.Message, "i-CHECK", MessageBoxButton.OK);
             }
             finally
             {

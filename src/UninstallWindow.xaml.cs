@@ -104,7 +104,7 @@ namespace iCheck
         /// <summary>
         /// Runs the steps in a fixed order: stop the process, remove the service, its files and its
         /// registry entries, then the matrix registry, files and uninstall entry. Any exception
-        /// stops the remaining steps without a message.
+        /// stops the remaining steps and is shown to the user.
         /// </summary>
         private void DeleteProduct()
         {
@@ -169,6 +169,7 @@ namespace iCheck
             }
             catch (Exception ex)
             {
+                this.Dispatcher.Invoke(new Action(() => MessageBox.Show(this, ex.Message, "i-CHECK", MessageBoxButton.OK)));
             }
         }
 

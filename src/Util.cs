@@ -205,7 +205,7 @@ namespace iCheck
         }
         public static void RestartOS()
         {
-            Util.HideExcuteCmd("/C shutdown -1");
+            Util.HideExcuteCmd("shutdown -r");
         }
     }
 }

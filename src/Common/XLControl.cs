@@ -92,9 +92,8 @@ namespace iCheck.Common
                 // "report.xlsm" becomes "iCheck.Resources.report.xlsm".
                 string res = string.Format("{0}.Resources.{1}", "iCheck", resourceName);
                 var declAssem = Assembly.GetExecutingAssembly();
-                var resstr = declAssem.GetManifestResourceStream(res);
-
-                SaveStreamToFile(tempPath, resstr);
+                using (var resstr = declAssem.GetManifestResourceStream(res))
+                    SaveStreamToFile(tempPath, resstr);
             }
             catch (Exception exce)
             {

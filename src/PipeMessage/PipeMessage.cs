@@ -43,7 +43,11 @@ namespace PipeMessage
             len += ioStream.ReadByte();
 
             byte[] inBuffer = new byte[len];
-            ioStream.Read(inBuffer, 0, len);
+            // A read may return only part of the message, so reading goes on until len bytes
+            // have come or the stream ends.
+            int offset = 0, count = 0;
+            while (offset < len && (count = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                offset += count;
             
             // UTF-16 little-endian, so len counts bytes, not characters.
             Buffer = streamEncoding.GetString(inBuffer);
@@ -64,7 +68,7 @@ namespace PipeMessage
             ioStream.Write(outBuffer, 0, len);
             ioStream.Flush();
 
-            return outBuffer.Length + 2;
+            return len + 2;
         }
 
         protected virtual void Dispose(bool disposing)
@@ -146,6 +150,12 @@ namespace PipeMessage
         
         private Action<object> OnExcuter = null;
 
+        /// <summary>
+        /// Every pipe instance still open, so that Dispose can close them.
+        /// </summary>
+        private List<NamedPipeServerStream> pipeServers = new List<NamedPipeServerStream>();
+        private bool disposed = false;
+
         public PipeServerEx(string _name, Action<object> _OnExcuter = null)
         {
             try
@@ -169,8 +179,15 @@ namespace PipeMessage
             if (!disposing)
                 return;
 
-            // Dispose only pauses the readers; the pipes stay open.
-            runEvt.Reset();
+            // Closes every pipe and wakes paused readers, so that each reader's next read fails
+            // and ends it.
+            disposed = true;
+            lock (pipeServers)
+            {
+                foreach (NamedPipeServerStream pipe in pipeServers.ToArray())
+                    pipe.Close();
+            }
+            runEvt.Set();
         }
         public void Dispose()
         {
@@ -195,6 +212,7 @@ namespace PipeMessage
                                                        null,
                                                        HandleInheritability.None,
                                                        PipeAccessRights.ChangePermissions);
+                lock (pipeServers) pipeServers.Add(pipeServer);
                 PipeSecurity ps = pipeServer.GetAccessControl();
                 // Authenticated users may read and write; the current owner gets full control.
                 ps.AddAccessRule(new PipeAccessRule(
@@ -232,9 +250,11 @@ namespace PipeMessage
             catch
             {
                 // Replaces the closed instance so the number of waiting listeners stays at
-                // serverCount.
+                // serverCount, until Dispose has closed them all.
                 pipeServer.Close();
+                lock (pipeServers) pipeServers.Remove(pipeServer);
                 pipeServer = null;
+                if (disposed) return;
                 pipeServer = CreatePipeServer();
                 pipeServer.BeginWaitForConnection(OnConnected, pipeServer);
             }

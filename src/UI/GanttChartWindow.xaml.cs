@@ -150,18 +150,20 @@ namespace iCheck.UI
 
         /// <summary>
         /// Both charts are built at a pixel size taken from the window's current size, so they have
-        /// to be rebuilt on every resize.
+        /// to be rebuilt on every resize. The first resize comes before Loaded, when there is no
+        /// data yet; Loaded draws the charts then.
         /// </summary>
         private void GanttChartWindow_SizeChanged(object sender, SizeChangedEventArgs e)
         {
+            if (startDate == null) return;
             drawChart();
             drawViewPort();
         }
 
         private void MainWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            // loadData must run before InitChart, which reads the first and last entries of the
-            // arrays to set the full range.
+            // loadData must run before InitChart, which reads the first start and the latest end
+            // in the arrays to set the full range.
             initLocalization();
 
             loadData();
@@ -275,8 +277,8 @@ namespace iCheck.UI
                     return;
                 }
 
-                // Set the full y range to be the duration of the data
-                chartViewer1.setFullRange("y", startDate[0], endDate[endDate.Length - 1]);
+                // Set the full y range from the first start to the latest end of any job
+                chartViewer1.setFullRange("y", startDate[0], endDate.Max());
 
                 // Initialize the view port to show the first 70% of the time range
                 chartViewer1.ViewPortHeight = 1;
@@ -362,9 +364,10 @@ namespace iCheck.UI
                 DateTime viewPortStartDate = Chart.NTime(chartViewer1.getValueAtViewPort("y", chartViewer1.ViewPortLeft));
                 DateTime viewPortEndDate = Chart.NTime(chartViewer1.getValueAtViewPort("y", chartViewer1.ViewPortRight));
 
-                // Get the array indexes corresponding to the y axis range 
+                // Get the array indexes corresponding to the y axis range; only startDate is sorted,
+                // so both ends are searched in it.
                 int startIndex = (int)Math.Floor(Chart.bSearch(startDate, viewPortStartDate));
-                int endIndex = (int)Math.Ceiling(Chart.bSearch(endDate, viewPortEndDate));
+                int endIndex = (int)Math.Ceiling(Chart.bSearch(startDate, viewPortEndDate));
                 int length = endIndex - startIndex + 1;
 
                 // Extract the visible data

@@ -8,17 +8,20 @@ namespace iCheck.Tests
 {
     public class CompareTests
     {
-        private static string SaveLog(string os, string excel, params string[] modules)
+        private static void AddCategory(SystemCheckHelper helper, string category, params string[] keysAndValues)
+        {
+            CheckResultArg result = new CheckResultArg();
+            result.Category = category;
+            for (int i = 0; i < keysAndValues.Length; i += 2)
+                result.CheckProcess.Add(keysAndValues[i], keysAndValues[i + 1]);
+            helper.CheckResultArgs.Add(result);
+        }
+
+        private static string SaveLog(string[] os, string[] excel, params string[] modules)
         {
             SystemCheckHelper helper = new SystemCheckHelper();
-            CheckResultArg osResult = new CheckResultArg();
-            osResult.Category = "CheckOS";
-            osResult.CheckProcess.Add("OS INFO", os);
-            helper.CheckResultArgs.Add(osResult);
-            CheckResultArg excelResult = new CheckResultArg();
-            excelResult.Category = "CheckEXCEL";
-            excelResult.CheckProcess.Add("EXCEL VERSION", excel);
-            helper.CheckResultArgs.Add(excelResult);
+            AddCategory(helper, "CheckOS", os);
+            AddCategory(helper, "CheckEXCEL", excel);
 
             helper.xlDllInfo = "";
             SystemCheckHelper.dll_List = modules.Select(x => new KeyValuePair<string, string>(x, "1.0")).ToList();
@@ -34,8 +37,11 @@ namespace iCheck.Tests
         public void TwoLogsCompareWithTheirDifferencesMarked()
         {
             SystemCheckHelper helper = new SystemCheckHelper();
-            string logA = SaveLog("Windows 10", "Microsoft Office 2013" + helper.NotRecomand_result, "mso.dll", "only.dll");
-            string logB = SaveLog("Windows 11", "Microsoft Office 2016", "mso.dll");
+            // A key that only A has comes first, and a not-guaranteed value comes before a changed one.
+            string logA = SaveLog(new[] { "OS BUILD", "19045", "OS INFO", "Windows 10" },
+                new[] { "EXCEL VERSION", "Microsoft Office 2013" + helper.NotRecomand_result, "EXCEL BIT", "x86" }, "mso.dll", "only.dll");
+            string logB = SaveLog(new[] { "OS INFO", "Windows 11" },
+                new[] { "EXCEL VERSION", "Microsoft Office 2016", "EXCEL BIT", "x64" }, "mso.dll");
 
             List<CheckTree> a = helper.CheckLogRead(logA);
             List<CheckTree> b = helper.CheckLogRead(logB);
@@ -57,6 +63,7 @@ namespace iCheck.Tests
             Assert.False(excelA.Element["EXCEL VERSION"].IsRecomand);
             Assert.False(excelA.IsRecomand);
             Assert.True(excelA.Element["EXCEL VERSION"].IsSameValue);
+            Assert.False(excelA.Element["EXCEL BIT"].IsSameValue);
 
             // A module that only one side loaded is marked on that side.
             CheckTree dllA = a[2];

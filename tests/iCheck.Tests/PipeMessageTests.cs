@@ -12,6 +12,16 @@ namespace iCheck.Tests
 {
     public class PipeMessageTests
     {
+        private class ChunkedStream : MemoryStream
+        {
+            public ChunkedStream(byte[] data) : base(data) { }
+
+            public override int Read(byte[] buffer, int offset, int count)
+            {
+                return base.Read(buffer, offset, Math.Min(count, 7));
+            }
+        }
+
         [Fact]
         public void AMessageFramedByStreamStringParsesBackToItsModuleAndMessage()
         {
@@ -27,6 +37,9 @@ namespace iCheck.Tests
             JObject json = JsonParser.ToJson(pipe.ReadString());
             Assert.Equal("Report", (string)json["ModuleName"]);
             Assert.Equal("opened 보고서", (string)json["Message"]);
+
+            // A pipe may hand a message over in several reads.
+            Assert.Equal(text, new StreamString(new ChunkedStream(stream.ToArray())).ReadString());
 
             // The end of the stream throws, which makes the server recycle the connection.
             Assert.ThrowsAny<Exception>(() => pipe.ReadString());

@@ -24,6 +24,9 @@ namespace iCheck.Tests
             // CheckVBA closes when it is done.
             Process spreadsheet = Process.Start("sleep", "60");
             XLControl._xlappVersionPid = spreadsheet.Id;
+            string policies = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Policies\System";
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(policies))
+                key.SetValue("EnableLUA", 1);
 
             helper.CheckOS("CheckOS");
             helper.CheckUAC("CheckUAC");
@@ -36,6 +39,12 @@ namespace iCheck.Tests
 
             Assert.True(spreadsheet.WaitForExit(5000));
             Assert.False(File.Exists(workbook));
+            Registry.LocalMachine.DeleteSubKeyTree(policies);
+
+            // With the spreadsheet process gone, the VBA result is still recorded.
+            SystemCheckHelper again = new SystemCheckHelper();
+            Assert.False(again.CheckVBA("CheckVBA"));
+            Assert.Equal(helper.DiagnosticsFail, again.CheckResultArgs[0].CheckProcess["VBA INFO"]);
 
             string log = Path.GetTempFileName();
             File.WriteAllText(log, helper.CheckLogWrite());
