@@ -16,11 +16,11 @@ namespace iCheck {
             if(e.Args.Length != 0)
                 Setting.LanguageCode = e.Args[0];
             else
-                Setting.LanguageCode = GetLanguaceCode();
+                Setting.LanguageCode = GetLanguageCode();
 
             try {
                 string appName = "i-CHECK";
-                string guidString = string.Empty;
+                string message = string.Empty;
                 bool createdNew = true;
 
                 // A named mutex allows one instance per session. The using block holds ownership
@@ -35,8 +35,8 @@ namespace iCheck {
                         // The message shows only if another process with the same name is found.
                         foreach (Process p in Process.GetProcessesByName(currentProcess.ProcessName)) {
                             if (p.Id != currentProcess.Id) {
-                                guidString = iCheck.Resources.ResourceManager.getLanguage("msgAlreadyRun", Setting.LanguageCode);
-                                MessageBox.Show(guidString, appName, MessageBoxButton.OK);
+                                message = iCheck.Resources.ResourceManager.getLanguage("msgAlreadyRun", Setting.LanguageCode);
+                                MessageBox.Show(message, appName, MessageBoxButton.OK);
                                 break;
                             }
                         }
@@ -53,7 +53,7 @@ namespace iCheck {
         /// Tries LangiCHECK, then LanguageCode. A missing key makes GetValue return null, so
         /// ToString throws and "ko" is used.
         /// </summary>
-        private string GetLanguaceCode()
+        private string GetLanguageCode()
         {
             string strCode = "";
             try

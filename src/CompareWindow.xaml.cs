@@ -17,7 +17,7 @@ namespace iCheck
     {
         SystemCheckHelper checkHelper;
         CheckResultArg checkArgs;
-        public bool utilStatus = false;
+        public bool isViewAll = false;
         /// <summary>
         /// These are static, so they are shared by every CompareWindow. Both are read only after
         /// LogOpenWindow's dialog returns true.
@@ -53,9 +53,9 @@ namespace iCheck
 
             Thread.Sleep(100);
 
-            LogOpenWindow oddWindow = new LogOpenWindow();
-            oddWindow.Owner = this;
-            if ((bool)oddWindow.ShowDialog())
+            LogOpenWindow logOpenWindow = new LogOpenWindow();
+            logOpenWindow.Owner = this;
+            if ((bool)logOpenWindow.ShowDialog())
             {
                 log_Compare(CompareWindow.logPath_A, CompareWindow.logPath_B);
             }
@@ -70,30 +70,30 @@ namespace iCheck
                 switch (obj.Name)
                 {
                     case "btnOpen":
-                        LogOpenWindow oddWindow = new LogOpenWindow();
-                        oddWindow.Owner = this;
-                        if ((bool)oddWindow.ShowDialog())
+                        LogOpenWindow logOpenWindow = new LogOpenWindow();
+                        logOpenWindow.Owner = this;
+                        if ((bool)logOpenWindow.ShowDialog())
                         {
                             log_Compare(CompareWindow.logPath_A, CompareWindow.logPath_B);
                         }
                         break;
                     case "btnCheck":
-                        // When utilStatus is true, the noFilter style expands every item of each
+                        // When isViewAll is true, the noFilter style expands every item of each
                         // TreeView. Each click swaps the style on both trees and the checkbox icon
                         // together, so they stay in step.
-                        if (utilStatus)
+                        if (isViewAll)
                         {
                             System_Tree_A.ItemContainerStyle = (Style)this.FindResource("filter");
                             System_Tree_B.ItemContainerStyle = (Style)this.FindResource("filter");
                             (this.btnCheck.Template.FindName("Check", btnCheck) as System.Windows.Controls.Image).Source = Util.BitmapToImageSource(Properties.Resources.Checkbox_off);
-                            utilStatus = false;
+                            isViewAll = false;
                         }
                         else
                         {
                             System_Tree_A.ItemContainerStyle = (Style)this.FindResource("noFilter");
                             System_Tree_B.ItemContainerStyle = (Style)this.FindResource("noFilter");
                             (this.btnCheck.Template.FindName("Check", btnCheck) as System.Windows.Controls.Image).Source = Util.BitmapToImageSource(Properties.Resources.Checkbox_on);
-                            utilStatus = true;
+                            isViewAll = true;
                         }
                         break;
                 }

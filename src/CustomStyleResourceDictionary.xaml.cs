@@ -15,29 +15,29 @@ namespace iCheck {
 
             string templateName = control.Name;
 
-            var dig = new OpenFileDialog();
-            dig.Title = Resources.ResourceManager.getLanguage("lblOpen", Setting.LanguageCode);
-            dig.DefaultExt = ".log";
-            dig.Filter = "Log File(*.log)|*.log";
+            var dialog = new OpenFileDialog();
+            dialog.Title = Resources.ResourceManager.getLanguage("lblOpen", Setting.LanguageCode);
+            dialog.DefaultExt = ".log";
+            dialog.Filter = "Log File(*.log)|*.log";
             
             // Cancelling the dialog leaves both the text and the stored paths unchanged.
-            if (dig.ShowDialog() == true)
+            if (dialog.ShowDialog() == true)
             {
                 // Names other than select_A and select_B only update the text box, not
                 // LogOpenWindow.
                 switch(templateName)
                 {
                     case "select_A":
-                        LogOpenWindow.logfile_A = dig.FileName;
+                        LogOpenWindow.logfile_A = dialog.FileName;
                         break;
 
                     case "select_B":
-                        LogOpenWindow.logfile_B = dig.FileName;
+                        LogOpenWindow.logfile_B = dialog.FileName;
                         break;
                 }
-                ((TextBox)((Button)sender).TemplatedParent).Text = dig.FileName;
+                ((TextBox)((Button)sender).TemplatedParent).Text = dialog.FileName;
                 ((TextBox)((Button)sender).TemplatedParent).Focus();
-                ((TextBox)((Button)sender).TemplatedParent).CaretIndex = dig.FileName.Length;
+                ((TextBox)((Button)sender).TemplatedParent).CaretIndex = dialog.FileName.Length;
             }
         }
 

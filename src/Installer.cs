@@ -190,12 +190,12 @@ namespace iCheck
         {
             try
             {
-                string removeCmd = "sc stop IXRIRIAAgentService7";
+                string stopSvcCmd = "sc stop IXRIRIAAgentService7";
                 string deleteSvcCmd = "sc delete IXRIRIAAgentService7";
 
                 // The stop and delete run in sequence; sc delete marks the service for removal
                 // even if the stop has not finished.
-                Util.HideExcuteCmd(removeCmd);
+                Util.HideExcuteCmd(stopSvcCmd);
                 Util.HideExcuteCmd(deleteSvcCmd);
             }
             catch

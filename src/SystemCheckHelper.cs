@@ -183,8 +183,8 @@ namespace iCheck
             {
                 // The check passes only if an ADODB.Recordset COM object can be created; a missing
                 // ProgID makes CreateInstance throw.
-                Type man = Type.GetTypeFromProgID("ADODB.Recordset");
-                object adodb = Activator.CreateInstance(man);
+                Type recordsetType = Type.GetTypeFromProgID("ADODB.Recordset");
+                object adodb = Activator.CreateInstance(recordsetType);
                 if (adodb != null)
                 {
                     Common.Utility.releaseObject(adodb);
@@ -366,9 +366,9 @@ namespace iCheck
                 if (o365Info == null)
                     return false;
 
-                foreach (var value_aul in o365Info.GetValueNames())
+                foreach (var valueName in o365Info.GetValueNames())
                 {
-                    if (value_aul.Contains(office))
+                    if (valueName.Contains(office))
                         return true;
                 }
             }
@@ -532,11 +532,11 @@ namespace iCheck
 
                 try
                 {
-                    object result1 = Common.XLControl.RunMacro(macroName, macroFile);
+                    object macroResult = Common.XLControl.RunMacro(macroName, macroFile);
 
                     //EXCEL VBE 상수 리턴 여부에 따른 테스트 결과
                     //"iCHECKVBE.xlsm_VBE_CHECK_SUCCESS" 일경우 Normal Return
-                    if (result1 != null && result1.ToString().Equals(string.Format("{0}_VBE_CHECK_SUCCESS", macroName)))
+                    if (macroResult != null && macroResult.ToString().Equals(string.Format("{0}_VBE_CHECK_SUCCESS", macroName)))
                     {                        
                         vbaResult = iCheck.Resources.ResourceManager.getLanguage("lblVBAresult", Setting.LanguageCode);
                         returnValue = true;
@@ -861,14 +861,14 @@ namespace iCheck
             List<CheckTree> upList = new List<CheckTree>();
 
             string str;
-            List<CheckResultArg> logError;
+            List<CheckResultArg> logResults;
             try
             {
                 str = File.ReadAllText(path);
-                logError = JsonConvert.DeserializeObject<List<CheckResultArg>>(str);
+                logResults = JsonConvert.DeserializeObject<List<CheckResultArg>>(str);
 
                 // upLog -> upList
-                foreach (CheckResultArg item in logError)
+                foreach (CheckResultArg item in logResults)
                 {
                     keys = new List<string>(item.CheckProcess.Keys);
 

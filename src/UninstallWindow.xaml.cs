@@ -35,8 +35,8 @@ namespace iCheck
             CreateCheckList();
             // Replace is ordinal and case-sensitive, so the file name must match exactly to be
             // stripped.
-            string str = Assembly.GetExecutingAssembly().Location.Replace("\\i-CHECK.exe","");
-            if(str.ToUpper().Contains("IXRIRIA"))
+            string currentPath = Assembly.GetExecutingAssembly().Location.Replace("\\i-CHECK.exe","");
+            if(currentPath.ToUpper().Contains("IXRIRIA"))
             {
                 // Steps run on a background thread so the window can repaint. Every UI change goes
                 // back through Dispatcher.Invoke.

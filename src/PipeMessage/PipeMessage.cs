@@ -235,12 +235,12 @@ namespace PipeMessage
             {
                 pipeServer = ar.AsyncState as NamedPipeServerStream;
                 pipeServer.EndWaitForConnection(ar);
-                StreamString Ss = new StreamString(pipeServer);
+                StreamString streamString = new StreamString(pipeServer);
                 // Leaves only by an exception: disconnect, a read failure or a throwing callback.
                 while (true)
                 {
                     runEvt.WaitOne();
-                    string data = Ss.ReadString();
+                    string data = streamString.ReadString();
                     if (OnExcuter != null)
                         OnExcuter(data);
 

@@ -83,18 +83,18 @@ namespace iCheck.UI
             {
                 if (!string.IsNullOrEmpty(x.Value.ReportCode))
                 {
-                    bool bIs = false;
+                    bool isListed = false;
 
                     foreach (var item in ReportList)
                     {
                         if (item.ReportCode == x.Value.ReportCode)
                         {
-                            bIs = true;
+                            isListed = true;
                             break;
                         }
                     }
 
-                    if (bIs == false)
+                    if (isListed == false)
                         ReportList.Add(new ReportItem(x.Value.ReportCode, x.Value.ReportName));
                 }
             }
@@ -139,7 +139,7 @@ namespace iCheck.UI
                 viewModel = new GanttChartWindowViewModel();
                 this.DataContext = viewModel;
 
-                this.Loaded += MainWindow_Loaded;
+                this.Loaded += GanttChartWindow_Loaded;
                 this.SizeChanged += GanttChartWindow_SizeChanged;
             }
             catch (System.Exception err)
@@ -160,7 +160,7 @@ namespace iCheck.UI
             drawViewPort();
         }
 
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void GanttChartWindow_Loaded(object sender, RoutedEventArgs e)
         {
             // loadData must run before InitChart, which reads the first start and the latest end
             // in the arrays to set the full range.
@@ -304,8 +304,8 @@ namespace iCheck.UI
         //
         private void drawViewPort()
         {
-            int transparent = 0xffffff;
-            int darkGreen = 0xc2c2c5;
+            int white = 0xffffff;
+            int edgeColor = 0xc2c2c5;
             int midGridColor = 0xe6e6ea;
             int lightGridColor = 0xf9f9fb;
             int hLineColor = 0x7e9bf6;
@@ -316,12 +316,12 @@ namespace iCheck.UI
             int img_width = (int)this.ActualWidth - 30;
 
             // Define a XYChart object of size img_width x img_height pixels with white background and no raised effect.
-            XYChart c = new XYChart(img_width, img_height, transparent, darkGreen, 0);
+            XYChart c = new XYChart(img_width, img_height, white, edgeColor, 0);
 
             // Set the plotarea at (0, 0) and of size img_width x img_height pixels, with light
             // alternating background and horizontal/vertical grid lines.
             c.setPlotArea(0, 0, c.getWidth(), c.getHeight(), 
-                transparent, lightGridColor, darkGreen, midGridColor, midGridColor).setGridWidth(1, 1, 1, 1);
+                white, lightGridColor, edgeColor, midGridColor, midGridColor).setGridWidth(1, 1, 1, 1);
 
             // Add a box layer spanning the start and end time of each job
             c.addBoxWhiskerLayer(Chart.CTime(startDate), Chart.CTime(endDate), null, null, null, hLineColor, -65529, -65529);
@@ -354,8 +354,8 @@ namespace iCheck.UI
             try
             {
                 // Colors
-                int transparent = 0xffffff;
-                int darkGreen = 0xc2c2c5;
+                int white = 0xffffff;
+                int edgeColor = 0xc2c2c5;
                 int midGridColor = 0xe6e6ea;
                 int lightGridColor = 0xf9f9fb;
                 int hLineColor = 0x7e9bf6;
@@ -381,14 +381,14 @@ namespace iCheck.UI
                 int img_width = (int)this.ActualWidth - 30;
                 // Create an XYChart object of img_width x img_height pixels in size, with white background and a light grey
                 // border.
-                XYChart c = new XYChart(img_width, img_height, transparent, darkGreen, 0);
+                XYChart c = new XYChart(img_width, img_height, white, edgeColor, 0);
 
                 // Set the plot area leaving room for the job labels on the left.
                 int plotAreaLeft = 170;
                 int plotAreatop = 20;
 
                 c.setPlotArea(plotAreaLeft, plotAreatop, c.getWidth() - plotAreaLeft - 10, c.getHeight() - plotAreatop - 5,
-                    transparent, lightGridColor, darkGreen, midGridColor, midGridColor).setGridWidth(1, 1, 1, 1);
+                    white, lightGridColor, edgeColor, midGridColor, midGridColor).setGridWidth(1, 1, 1, 1);
 
 
                 c.swapXY();
