@@ -113,8 +113,8 @@ namespace iCheck
             {
                 for (int count = 0; count < MATRIXCheckLists.Count; count++)
                 {
-                    check = MATRIXCheckLists[count] as ucCheckList;
-                    this.IsRunning(MATRIXCheckLists[count] as ucCheckList);
+                    check = MATRIXCheckLists[count];
+                    this.IsRunning(check);
 
                     switch (count)
                     {
@@ -187,7 +187,7 @@ namespace iCheck
                 // gets its own item.
                 for (int i = 0; i < this.MATRIXCheckLists.Count - 1; i++)
                 {
-                    ucCheckList other = MATRIXCheckLists[i] as ucCheckList;
+                    ucCheckList other = MATRIXCheckLists[i];
                     if (other != item)
                     {
                         this.Dispatcher.Invoke(new Action(() => other.IsRunning = false));

@@ -112,15 +112,12 @@ namespace iCheck
         {
             try
             {
-                List<CheckTree> listA = new List<CheckTree>();
-                List<CheckTree> listB = new List<CheckTree>();
-
-                listA = checkHelper.CheckLogRead(fileA);
+                List<CheckTree> listA = checkHelper.CheckLogRead(fileA);
                 // CheckLogRead returns null for a file it cannot read or parse.
                 if (listA == null) throw new InvalidDataException(fileA);
                 file_A.Text = Path.GetFileNameWithoutExtension(fileA);
 
-                listB = checkHelper.CheckLogRead(fileB);
+                List<CheckTree> listB = checkHelper.CheckLogRead(fileB);
                 if (listB == null) throw new InvalidDataException(fileB);
                 file_B.Text = Path.GetFileNameWithoutExtension(fileB);
 

@@ -62,12 +62,12 @@ namespace iCheck
                             CompareWindow.logPath_B = this.select_B.Text;
                             // Setting DialogResult closes a window shown with ShowDialog and
                             // returns true to the caller.
-                            base.DialogResult = new bool?(true);
+                            this.DialogResult = true;
                         }
                         break;
                     case "btnClose":
                         {
-                            base.Close();
+                            this.Close();
                         }
                         break;
                 }

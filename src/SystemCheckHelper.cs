@@ -104,7 +104,7 @@ namespace iCheck
 
                 foreach (ManagementObject os in searcher.Get())
                 {
-                    osArchitecture = string.Format("{0}", os["OSArchitecture"].ToString());
+                    osArchitecture = os["OSArchitecture"].ToString();
                     break;
                 }
 
@@ -449,13 +449,11 @@ namespace iCheck
                 result.CheckProcess.Add("EXCEL DRM", dllInfo);
 
                 string str = "";
-                bool flag = false;
                 // When a module name collides with an existing key, it is stored once more under
                 // "Name+". A third duplicate would throw in Add, and that exception escapes from
                 // finally.
                 foreach (KeyValuePair<string, string> i in dll_List) {                    
-                    flag = result.CheckProcess.ContainsKey(i.Key);
-                    if (flag) {
+                    if (result.CheckProcess.ContainsKey(i.Key)) {
                         str = string.Format("{0}+", i.Key);
                         result.CheckProcess.Add(str, i.Value);
                     }
@@ -717,7 +715,6 @@ namespace iCheck
         {
             // Stays true if the listener lookup throws, because the empty catch keeps the default.
             bool returnValue = true;
-            bool flag = true;
             string procName = null;
 
             try
@@ -731,7 +728,7 @@ namespace iCheck
                     {
                         procName = GetPortProcName(port);
                         if (!string.IsNullOrEmpty(procName) && string.Compare(procName, @"MXService7.exe", true) == 0)
-                            returnValue = flag;
+                            returnValue = true;
                         else
                             returnValue = false;
                         break;

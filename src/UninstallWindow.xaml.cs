@@ -86,12 +86,12 @@ namespace iCheck
                     ucUninstallList6.Name = "checkList_6";
                     ucUninstallList6.SetText = iCheck.Resources.ResourceManager.getLanguage("lblDeleteWin", Setting.LanguageCode);
                     ucUninstallLists.Add(ucUninstallList6);
-                    ((grid.Children[1] as Grid).Children as UIElementCollection).Add((UIElement)ucUninstallList1);
-                    ((grid.Children[2] as Grid).Children as UIElementCollection).Add((UIElement)ucUninstallList2);
-                    ((grid.Children[3] as Grid).Children as UIElementCollection).Add((UIElement)ucUninstallList3);
-                    ((grid.Children[4] as Grid).Children as UIElementCollection).Add((UIElement)ucUninstallList4);
-                    ((grid.Children[5] as Grid).Children as UIElementCollection).Add((UIElement)ucUninstallList5);
-                    ((grid.Children[6] as Grid).Children as UIElementCollection).Add((UIElement)ucUninstallList6);
+                    (grid.Children[1] as Grid).Children.Add(ucUninstallList1);
+                    (grid.Children[2] as Grid).Children.Add(ucUninstallList2);
+                    (grid.Children[3] as Grid).Children.Add(ucUninstallList3);
+                    (grid.Children[4] as Grid).Children.Add(ucUninstallList4);
+                    (grid.Children[5] as Grid).Children.Add(ucUninstallList5);
+                    (grid.Children[6] as Grid).Children.Add(ucUninstallList6);
                 }
                 return;
             }

@@ -43,9 +43,8 @@ namespace iCheck.Common
                     _excelType = Type.GetTypeFromProgID("Excel.Application");
                     _xlapp = Activator.CreateInstance(_excelType);
 
-                    IntPtr ptr = (IntPtr)0;
                     // The window handle is used only to find the owning process id.
-                    ptr = (IntPtr)(int)InvokeHelper.GetPropertyValue(_xlapp, "Hwnd");
+                    IntPtr ptr = (IntPtr)(int)InvokeHelper.GetPropertyValue(_xlapp, "Hwnd");
 
                     GetWindowThreadProcessId(ptr, out uint pid);
                     _xlappVersionPid = (int)pid;
@@ -117,7 +116,7 @@ namespace iCheck.Common
             {
                 byte[] bytesInStream = new byte[stream.Length];
                 // A single Read is assumed to fill the whole buffer sized from the stream length.
-                stream.Read(bytesInStream, 0, (int)bytesInStream.Length);
+                stream.Read(bytesInStream, 0, bytesInStream.Length);
                 fileStream.Write(bytesInStream, 0, bytesInStream.Length);
             }
         }

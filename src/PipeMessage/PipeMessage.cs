@@ -33,13 +33,10 @@ namespace PipeMessage
         }
         public string ReadString()
         {
-            string Buffer = string.Empty;
-            int len = 0;
-
             // Two-byte big-endian length prefix. At end of stream ReadByte returns -1, so len
             // becomes -257 and the array allocation throws; OnConnected relies on that throw to
             // recycle the connection.
-            len = ioStream.ReadByte() * 256;
+            int len = ioStream.ReadByte() * 256;
             len += ioStream.ReadByte();
 
             byte[] inBuffer = new byte[len];
@@ -50,8 +47,7 @@ namespace PipeMessage
                 offset += count;
             
             // UTF-16 little-endian, so len counts bytes, not characters.
-            Buffer = streamEncoding.GetString(inBuffer);
-            return Buffer;
+            return streamEncoding.GetString(inBuffer);
         }
         public int WriteString(string outString)
         {
@@ -61,7 +57,7 @@ namespace PipeMessage
             // The prefix can express at most 65535 bytes; longer payloads are cut to that length.
             if (len > UInt16.MaxValue)
             {
-                len = (int)UInt16.MaxValue;
+                len = UInt16.MaxValue;
             }
             ioStream.WriteByte((byte)(len / 256));
             ioStream.WriteByte((byte)(len & 255));
@@ -265,9 +261,7 @@ namespace PipeMessage
             try
             {
                 pipeServerTask = new List<Task>(serverCount);
-                int Idx = 0;
-
-                for (Idx = 0; Idx < serverCount; Idx++)
+                for (int Idx = 0; Idx < serverCount; Idx++)
                 {
                     // Each task only begins an asynchronous wait and ends at once; reading happens
                     // in OnConnected callbacks.
