@@ -4,16 +4,12 @@ using System.IO;
 using System.Management;
 using System.ServiceProcess;
 using System.Windows;
-using System.Windows.Markup;
-using System.Drawing;
 using System.Reflection;
-using System.Reflection.Emit;
-using ChartDirector;
 using Microsoft.Win32;
 
 namespace iCheck
 {
-    public partial class SystemInfoWindow : Window, IComponentConnector
+    public partial class SystemInfoWindow : Window
     {
         /// <summary>
         /// Builds the installation-information window; labels are filled on Loaded, not here, so
