@@ -262,7 +262,6 @@ namespace iCheck
             string ramSize = string.Empty;
 
             ulong capacity = 0;
-            ulong memSize = 0;
             ulong kSize = 0;
             ulong mSize = 0;
             ulong gSize = 0;

@@ -140,8 +140,9 @@ namespace iCheck
         }
 
         /// <summary>
-        /// True only when some rule, inherited ones included, grants every bit of 0x116 and no such
-        /// rule denies. Null security data returns true. An exception keeps the flags seen so far.
+        /// True only when some rule, inherited ones included, grants every bit of
+        /// FileSystemRights.Write and no such rule denies. Null security data returns true. An
+        /// exception keeps the flags seen so far.
         /// </summary>
         public static bool IsLockDirectory(string dirPath)
         {
@@ -161,7 +162,7 @@ namespace iCheck
                 foreach (System.Security.AccessControl.FileSystemAccessRule fileSystemAccessRule in authorizationRuleCollection)
                 {
                     // Rules that grant only part of the mask are skipped.
-                    if ((0x116 & (int)fileSystemAccessRule.FileSystemRights) != 0x116)
+                    if ((FileSystemRights.Write & fileSystemAccessRule.FileSystemRights) != FileSystemRights.Write)
                     {
                         continue;
                     }
